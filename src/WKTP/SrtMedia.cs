@@ -21,7 +21,7 @@ namespace WKTP
         {
             var track = new WesleySubtitleTrack();
             string text = reader.ReadToEnd().Trim().TrimStart('\uFEFF');
-            foreach (string block in Regex.Split(text, @"\r?\n[ \t]*\r?\n"))
+            foreach (string block in Regex.Split(text, @"\r?\n(?:[ \t]*\r?\n)+"))
             {
                 string[] lines = block.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
                 if (lines.Length < 3 || !int.TryParse(lines[0].Trim(), out int number))

@@ -11,12 +11,13 @@ namespace WKTP
         [Fact]
         public void TextAtGivesEveryCueShowing()
         {
-            var track = Read("\uFEFF1\r\n00:00:01,000 --> 00:00:04,000\r\nHello\r\n\r\n2\n00:00:02.5 --> 00:00:05,000\nOne\nTwo\n");
+            var track = Read("\uFEFF1\r\n00:00:01,000 --> 00:00:04,000\r\nHello\r\n\r\n2\n00:00:02.5 --> 00:00:05,000\nOne\nTwo\n\n\n3\n00:00:06,000 --> 00:00:07,000\nC\n");
             Assert.Equal("", track.TextAt(0.5));
             Assert.Equal("Hello", track.TextAt(2.4));
             Assert.Equal("Hello\nOne\nTwo", track.TextAt(2.5));
             Assert.Equal("One\nTwo", track.TextAt(4));
             Assert.Equal("", track.TextAt(5));
+            Assert.Equal("C", track.TextAt(6));
         }
 
         [Theory]
